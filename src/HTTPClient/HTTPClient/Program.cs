@@ -7,12 +7,12 @@ namespace HTTPClient
     {
         static void Main(string[] args)
         {
-            MainAsync();
+            MainAsync(args);
         }
-        static void MainAsync()
+        static void MainAsync(string[] args)
         {
             string result = string.Empty;
-            string url = "https://192.168.15.204/helloworld/hi.jsp";
+            string url = args.Length > 0 ? args[0] : "https://192.168.15.204/helloworld/hi.jsp";
             IgnoreBadCertificates();
 
             System.Net.ServicePointManager.SecurityProtocol = SecurityProtocolType.Tls12;
