@@ -12,20 +12,20 @@ namespace HttpClient
     {
         static void Main(string[] args)
         {
-            HttpClientAsync().Wait();
+            HttpClientAsync(args).Wait();
         }
 
-        private async static Task HttpClientAsync()
+        private async static Task HttpClientAsync(string[] args)
         {
             using (System.Net.Http.HttpClient client = new System.Net.Http.HttpClient())
             {
-                var baseUri = "http://192.168.0.222:5000";
+                var baseUri = args.Length > 0 ? args[0] : "http://192.168.0.222:5000";
                 client.BaseAddress = new Uri(baseUri);
                 client.DefaultRequestHeaders.Accept.Clear();
 
                 List<KeyValuePair<string, string>> paramList = new List<KeyValuePair<string, string>>();
-                paramList.Add(new KeyValuePair<string, string>("username", "******"));
-                paramList.Add(new KeyValuePair<string, string>("password", "******"));
+                paramList.Add(new KeyValuePair<string, string>("username", args.Length > 1 ? args[1] : "******"));
+                paramList.Add(new KeyValuePair<string, string>("password", args.Length > 2 ? args[2] : "******"));
 
                 HttpResponseMessage response = client.PostAsync(baseUri + "/token", new FormUrlEncodedContent(paramList)).Result;
                 if (response.IsSuccessStatusCode)
