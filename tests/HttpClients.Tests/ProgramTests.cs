@@ -14,14 +14,14 @@ namespace HttpClients.Tests
             return Process.Start(info);
         }
 
-        static Process StartDll(string dll, string arguments)
+        static string Dll(string name)
         {
-            return Start("dotnet", Path.Combine(AppContext.BaseDirectory, dll) + " " + arguments);
+            return Path.Combine(AppContext.BaseDirectory, name);
         }
 
         static Process StartStub(string dll, string arguments)
         {
-            Process stub = StartDll(dll, arguments);
+            Process stub = Start("dotnet", Dll(dll) + " " + arguments);
             string line;
             while ((line = stub.StandardOutput.ReadLine()) != null && !line.Contains("Now listening on"))
             {
@@ -42,7 +42,7 @@ namespace HttpClients.Tests
             using Process stub = StartStub("TomcatStub.dll", "");
             try
             {
-                Assert.Contains("<h1>Hello World</h1>", Output(StartDll("HTTPClient.dll", "https://127.0.0.1:8443/helloworld/hi.jsp")));
+                Assert.Contains("<h1>Hello World</h1>", Output(Start("dotnet", Dll("HTTPClient.dll") + " https://127.0.0.1:8443/helloworld/hi.jsp")));
             }
             finally
             {
@@ -55,8 +55,7 @@ namespace HttpClients.Tests
             using Process stub = StartStub("OrderApiStub.dll", "--username alice --password secret");
             try
             {
-                string dll = Path.Combine(AppContext.BaseDirectory, "Sample_HttpClient.dll");
-                Process sample = Start("script", "-qec \"dotnet " + dll + " http://127.0.0.1:5000 alice " + password + "\" /dev/null");
+                Process sample = Start("script", "-qec \"dotnet " + Dll("Sample_HttpClient.dll") + " http://127.0.0.1:5000 alice " + password + "\" /dev/null");
                 sample.StandardInput.Write("\n\n\n\n\n");
                 sample.StandardInput.Close();
                 return Output(sample);
